@@ -20,7 +20,7 @@ public class ZombieMovement : MonoBehaviour
         player = FindObjectOfType<Player>();
         nav.updateRotation = false;
         col = GetComponent<CapsuleCollider>();
-        cont = FindObjectOfType<AnimationContrl>();
+        cont = GetComponent<AnimationContrl>();
         anim = GetComponentInChildren<Animator>();
         sor=GetComponent<AudioSource>();
     }
