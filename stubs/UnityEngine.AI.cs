@@ -4,7 +4,7 @@ namespace UnityEngine.AI;
 public class NavMeshAgent : Component
 {
     public float speed = 3.5f;
-    public Vector3 velocity;
+    public Vector3 velocity { get => gameObject.components.Contains(this) ? field : throw new MissingReferenceException(); set; }
     public bool updatePosition = true, updateRotation = true;
 
     public void SetDestination(Vector3 target)

@@ -9,6 +9,8 @@ namespace UnityEngine;
 
 public class SerializeField : Attribute { }
 
+public class MissingReferenceException : Exception { }
+
 public record struct Vector3(float x, float y, float z)
 {
     public static Vector3 zero => default;
@@ -56,8 +58,7 @@ public static class Input
 
 public static class LayerMask
 {
-    public static int NameToLayer(string name) => Array.IndexOf(new[] { "Default", "Road" }, name);
-    public static int GetMask(string name) => 1 << NameToLayer(name);
+    public static int GetMask(string name) => 1 << Array.IndexOf(new[] { "Default", "Road" }, name);
 }
 
 public class Object

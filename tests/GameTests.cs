@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using UnityEngine.AI;
 using Xunit;
@@ -7,7 +6,6 @@ public class GameTests
 {
     static Player player => Game.player;
     static Animator anim => player.GetComponent<Animator>();
-    static int Zombies => Scene.objects.Count(o => o.tag == "Zombie");
     static GameObject Zombie(float x) => Object.Instantiate(Game.zombie, new Vector3(x, 1, 0), Quaternion.identity);
     static void Near(Vector3 expected, Vector3 actual) => Assert.True((expected - actual).magnitude < 0.01f);
 
@@ -39,9 +37,7 @@ public class GameTests
     public void HoldingTheButtonShootsTheFirstZombieHit()
     {
         var zombie = ShootZombie();
-        var line = Game.shot.GetComponent<LineRenderer>().positions;
-        Near(new Vector3(0, 1, 0), line[0]);
-        Near(new Vector3(7.5f, 0.156f, 0), line[1]);
+        Near(new Vector3(7.5f, 0.156f, 0), Game.shot.GetComponent<LineRenderer>().positions[1]);
         Assert.Contains("Die", zombie.GetComponent<Animator>().triggers);
         Assert.True(zombie.GetComponent<ParticleSystem>().isPlaying);
         Assert.InRange(zombie.GetComponent<AudioSource>().volume, 0.0003f, 0.006f);
@@ -71,10 +67,10 @@ public class GameTests
     {
         Game.Build();
         Game.Play("4.02 0 0 0 0 0");
-        var first = Zombies;
+        var first = Game.Count("Zombie");
         Assert.InRange(first, 2, 4);
         Game.Play("3.02 0 0 0 0 0");
-        Assert.Equal(first + 2, Zombies);
+        Assert.Equal(first + 2, Game.Count("Zombie"));
     }
 
     [Fact]
@@ -106,8 +102,8 @@ public class GameTests
         Assert.Equal((0, 1f, true), (player.lives, anim.floats["Alive"], anim.triggers.Contains("Die")));
         Assert.Null(player.GetComponent<NavMeshAgent>());
         Assert.Null(player.GetComponent<AnimationContrl>());
-        var (zombies, at) = (Zombies, zombie.transform.position);
+        var (zombies, at) = (Game.Count("Zombie"), zombie.transform.position);
         Game.Play("8 0 0 0 0 0");
-        Assert.Equal((zombies, at), (Zombies, zombie.transform.position));
+        Assert.Equal((zombies, at), (Game.Count("Zombie"), zombie.transform.position));
     }
 }

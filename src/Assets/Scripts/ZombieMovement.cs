@@ -33,7 +33,9 @@ public class ZombieMovement : MonoBehaviour
 
         if (player.lives<1)
         {
+            Destroy(cont);
             Destroy(nav);
+            isDead = true;
         }
         else
         {
