@@ -87,11 +87,10 @@ public class Player : MonoBehaviour
         {
             Vector3 s = BarrelLocation.position;
             Vector3 endpos = cursor.transform.position;
-            Vector3 endpos2 = new Vector3(endpos.x, endpos.y, endpos.z);
-            Vector3 direct = (endpos2 - s).normalized;
-            if (Physics.Raycast(s, endpos2 - s, out var raycasthit, 1000f))
+            Vector3 direct = (endpos - s).normalized;
+            if (Physics.Raycast(s, endpos - s, out var raycasthit, 1000f))
             {
-                endpos2=new Vector3(raycasthit.point.x,  raycasthit.point.y,raycasthit.point.z);
+                endpos=raycasthit.point;
                 if (raycasthit.transform != null)
                 {
                     var y = raycasthit.transform.GetComponent<ZombieMovement>();
@@ -100,10 +99,10 @@ public class Player : MonoBehaviour
                 }
                 else
                 {
-                    endpos2 = s + direct * 100;
+                    endpos = s + direct * 100;
                 }
                 
-                shot.Show(s, endpos2);
+                shot.Show(s, endpos);
             }
             var dif = cursor.transform.position - transform.position;
            transform.rotation=Quaternion.LookRotation(new Vector3( dif.x,0, dif.z)) ;
