@@ -54,10 +54,8 @@ public class ZombieMovement : MonoBehaviour
             foreach (var p in GetComponentsInChildren<ParticleSystem>())
             {
                 p.Play();
-                float f=Random.Range(0.1f, 2f);
-                sor.volume = f*(0.003f);
-                float m=Random.Range(0.2f, 1.8f);
-                sor.pitch *= (m)*1.5f;
+                sor.volume = Random.Range(0.1f, 2f)*0.003f;
+                sor.pitch *= Random.Range(0.2f, 1.8f)*1.5f;
                 sor.PlayOneShot(clip);
             }
             
