@@ -93,9 +93,9 @@ public class Player : MonoBehaviour
                 endpos=raycasthit.point;
                 if (raycasthit.transform != null)
                 {
-                    var y = raycasthit.transform.GetComponent<ZombieMovement>();
-                    if(y!=null)
-                    y.Die();
+                    var zombie = raycasthit.transform.GetComponent<ZombieMovement>();
+                    if(zombie!=null)
+                    zombie.Die();
                 }
                 else
                 {
