@@ -129,7 +129,7 @@ public class Player : MonoBehaviour
             if (other.GetComponent<ZombieMovement>().culldown)
             {
                 other.GetComponent<ZombieMovement>().culldown = false;
-                other.GetComponent<ZombieMovement>().Startt();
+                other.GetComponent<ZombieMovement>().StartCooldown();
                 lives--;
             }
         }

@@ -83,14 +83,14 @@ public class ZombieMovement : MonoBehaviour
 
     public bool culldown = true;
 
-    private IEnumerator CallDown()
+    private IEnumerator Cooldown()
     {
         yield return new WaitForSeconds(1f);
         culldown = true;
     }
 
-    public void Startt()
+    public void StartCooldown()
     {
-        StartCoroutine("CallDown");
+        StartCoroutine("Cooldown");
     }
 }
