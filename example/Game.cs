@@ -36,7 +36,7 @@ public static class Game
     {
         Scene.Clear();
         var road = Add(new(0, -0.5f, 0), typeof(Collider));
-        road.layer = 1;
+        road.layer = LayerMask.NameToLayer("Road");
         road.GetComponent<Collider>().size = new(40, 1, 40);
         Add(new(0, 20, 0), typeof(Camera), typeof(PlayerCamera));
         cursor = Add(default, typeof(SpriteRenderer), typeof(Cursor));

@@ -58,7 +58,8 @@ public static class Input
 
 public static class LayerMask
 {
-    public static int GetMask(string name) => 1 << Array.IndexOf(new[] { "Default", "Road" }, name);
+    public static int NameToLayer(string name) => Array.IndexOf(new[] { "Default", "Road" }, name);
+    public static int GetMask(string name) => 1 << NameToLayer(name);
 }
 
 public class Object
