@@ -205,7 +205,7 @@ public static class Scene
     static HashSet<(Collider, Collider)> touching = new();
     static HashSet<MonoBehaviour> started = new();
 
-    public static void Clear() => (objects, routines, touching, Time.time, Input.wasButton) = (new(), new(), new(), 0, false);
+    public static void Clear() => (objects, routines, touching, started, Time.time, Input.wasButton) = (new(), new(), new(), new(), 0, false);
 
     internal static IEnumerator Remove(Object obj)
     {
